@@ -38,6 +38,7 @@ public class MainMenuUI : MonoBehaviour {
 
 		Managers.mAudioManager.PlayAudioEffect (AudioEffectType.emButtonClick);
 
+		Managers.mAdverManager.ShowVideo (ActionId.emContinueGame);
 	}
 
 	public void OnShareButton()

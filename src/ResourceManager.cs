@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ResourceManager : MonoBehaviour
+{
+    /// <summary>
+    /// One sprite a colour, indexed by emStarColor.
+    /// </summary>
+    public Sprite[] starsImage;
+}

@@ -1,0 +1,25 @@
+// Stand-in for the Google Play Games plugin: activating it makes the local Social platform the one in use.
+using UnityEngine;
+
+namespace GooglePlayGames
+{
+	public class PlayGamesPlatform
+	{
+		public static bool DebugLogEnabled;
+
+		public static void InitializeInstance(BasicApi.PlayGamesClientConfiguration configuration) { }
+
+		public static void Activate() => Debug.Log("Play Games: activated");
+	}
+}
+
+namespace GooglePlayGames.BasicApi
+{
+	public class PlayGamesClientConfiguration
+	{
+		public class Builder
+		{
+			public PlayGamesClientConfiguration Build() => new PlayGamesClientConfiguration();
+		}
+	}
+}
