@@ -222,7 +222,7 @@ namespace UnityEngine
 	/// <summary>A local social platform: sign-in succeeds and each leaderboard keeps its best score.</summary>
 	public static class Social
 	{
-		static Dictionary<string, long> leaderboards = new Dictionary<string, long>();
+		internal static Dictionary<string, long> leaderboards = new Dictionary<string, long>();
 		public static LocalUser localUser { get; } = new LocalUser();
 
 		public static void ReportScore(long score, string board, Action<bool> callback)

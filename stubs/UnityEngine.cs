@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		public string name;
+		public virtual string name { get; set; }
 		internal bool destroyed;
 
 		public static implicit operator bool(Object o) => o is not null && !o.destroyed;
@@ -124,6 +124,7 @@ namespace UnityEngine
 	{
 		internal bool awoken, started;
 		public GameObject gameObject;
+		public override string name { get => gameObject.name; set => gameObject.name = value; }
 		public Transform transform => gameObject.transform;
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
@@ -223,6 +224,7 @@ namespace UnityEngine
 			routines.Clear();
 			LeanTween.tweens.Clear();
 			Resources.prefabs.Clear();
+			Social.leaderboards.Clear();
 			Input.touch = null;
 			Application.hasQuit = false;
 			Application.persistentDataPath = persistentDataPath;
