@@ -423,7 +423,7 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// Runs as a coroutine so that each piece pops 0.08 seconds after the one before it; input is
-    /// held off for only 0.3 seconds of that.
+    /// held off until the last piece has popped.
     /// </summary>
     IEnumerator DeleteDelay()
     {
@@ -433,7 +433,7 @@ public class GameManager : MonoBehaviour
         if (count > 1)
         {
             //禁止输入
-            Managers.mInputManager.DisableInputForDelay(0.3f);
+            Managers.mInputManager.DisableInputForDelay(0.3f + (count - 2) * 0.08f);
             // The score grows with the square of the group size: 2 pieces give 20, 5 give 125, and
             // 10 give 500. Dividing by count is exact, because count is a factor of the total.
             int getScore = (10 + (count - 2) * 5) * count;

@@ -29,6 +29,23 @@ public class RuleTests : SceneTest
 	}
 
 	[Fact]
+	public void TapWhileALargeGroupPops_ChangesNothing()
+	{
+		NewGame();
+		var (row, col) = FindGroup(true).Value;
+		var group = Group(row, col);
+		var other = Enumerable.Range(0, 100).Select(n => (n / 10, n % 10)).First(c => !group.Contains(c) && Group(c.Item1, c.Item2).Count > 1);
+		Host.Tap(row, col);
+		Host.Tap(row, col);
+		Host.Wait(0.35f);
+		Host.Tap(other.Item1, other.Item2);
+		Assert.Equal(group.Count - 5, Selected);
+		Host.Wait(0.08f * group.Count + 0.6f);
+		Assert.Equal(100 - group.Count, Pieces);
+		Assert.Equal(0, Selected);
+	}
+
+	[Fact]
 	public void TargetScoreTable()
 	{
 		Assert.Equal(new[] { 1000, 3000, 6000, 27000, 31000 }, new[] { 1, 2, 3, 10, 11 }.Select(Data.GetTargetScore));
