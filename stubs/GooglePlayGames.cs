@@ -1,4 +1,5 @@
-// Stand-in for the Google Play Games plugin: activating it makes the local Social platform the one in use.
+// Stand-in for the Google Play Games plugin: configuring it does nothing and activating it only prints; sign-in and
+// leaderboards go through the local Social stand-in.
 using UnityEngine;
 
 namespace GooglePlayGames

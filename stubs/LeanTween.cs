@@ -38,7 +38,7 @@ public class LTDescr
 			end = to();
 		}
 		int legs = pingPong > 0 ? 2 * pingPong : 1;
-		float progress = Math.Min(time <= 0f ? legs : (elapsed - delay) / time, legs);
+		float progress = Math.Min((elapsed - delay) / time, legs);
 		float k = progress % 2f;
 		if (k > 1f) k = 2f - k;
 		Vector3 value = from + (end - from) * k;

@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine.Purchasing
 {
-	public enum PurchaseProcessingResult { Complete, Pending }
+	public enum PurchaseProcessingResult { Complete }
 
 	public enum PurchaseFailureReason { PaymentDeclined }
 
@@ -15,10 +15,7 @@ namespace UnityEngine.Purchasing
 		public string id;
 	}
 
-	public class PurchaseEventArgs
-	{
-		public Product purchasedProduct;
-	}
+	public class PurchaseEventArgs { }
 
 	public interface IStoreController
 	{
@@ -45,7 +42,7 @@ namespace UnityEngine.Purchasing
 		public void InitiatePurchase(string productId)
 		{
 			var product = new Product { id = productId };
-			if (pays) listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
+			if (pays) listener.ProcessPurchase(new PurchaseEventArgs());
 			else listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
 		}
 	}

@@ -10,10 +10,7 @@ namespace Tapdaq
 
 	public enum TDBannerPosition { TDMBannerPositionTop }
 
-	public class TDVideoReward
-	{
-		public string tag;
-	}
+	public class TDVideoReward { }
 
 	public static class TDCallbacks
 	{
@@ -49,7 +46,7 @@ namespace Tapdaq
 		public static void ShowRewardVideo(string tag)
 		{
 			Debug.Log("Tapdaq: rewarded video " + tag + " shown");
-			TDCallbacks.VideoValidated(new TDVideoReward { tag = tag });
+			TDCallbacks.VideoValidated(new TDVideoReward());
 		}
 	}
 }

@@ -14,7 +14,6 @@ namespace UnityEngine
 		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
 		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-		public override string ToString() => $"({x:0.00}, {y:0.00})";
 	}
 
 	public struct Vector3
@@ -34,8 +33,6 @@ namespace UnityEngine
 			float length = d.magnitude;
 			return length <= maxDistanceDelta ? target : current + d * (maxDistanceDelta / length);
 		}
-
-		public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
 	}
 
 	public struct Quaternion
@@ -180,7 +177,7 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		float playedAt = float.NegativeInfinity;
-		public Color startColor;
+		Color startColor;
 
 		public struct MainModule
 		{
@@ -219,20 +216,28 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Class)]
 	public class SerializeField : Attribute { }
 
-	/// <summary>A local social platform: sign-in succeeds and each leaderboard keeps its best score.</summary>
+	/// <summary>A local social platform: sign-in succeeds and each leaderboard keeps its best score in a file in the save folder.</summary>
 	public static class Social
 	{
-		internal static Dictionary<string, long> leaderboards = new Dictionary<string, long>();
 		public static LocalUser localUser { get; } = new LocalUser();
+		static string file => Path.Combine(Application.persistentDataPath, "leaderboards.txt");
+
+		// One line a leaderboard: its id, a tab, its best score.
+		static Dictionary<string, long> Read() => !File.Exists(file) ? new Dictionary<string, long>() :
+			File.ReadAllLines(file).Select(l => l.Split('\t')).ToDictionary(p => p[0], p => long.Parse(p[1]));
 
 		public static void ReportScore(long score, string board, Action<bool> callback)
 		{
+			Dictionary<string, long> leaderboards = Read();
 			if (!leaderboards.TryGetValue(board, out long best) || score > best) leaderboards[board] = score;
+			File.WriteAllLines(file, leaderboards.Select(b => b.Key + "\t" + b.Value));
 			callback(true);
 		}
 
 		public static void ShowLeaderboardUI()
 		{
+			Dictionary<string, long> leaderboards = Read();
+			if (leaderboards.Count == 0) Debug.Log("Leaderboard: no scores yet");
 			foreach (var board in leaderboards) Debug.Log("Leaderboard " + board.Key + ": " + board.Value);
 		}
 	}

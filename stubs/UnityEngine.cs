@@ -224,7 +224,6 @@ namespace UnityEngine
 			routines.Clear();
 			LeanTween.tweens.Clear();
 			Resources.prefabs.Clear();
-			Social.leaderboards.Clear();
 			Input.touch = null;
 			Application.hasQuit = false;
 			Application.persistentDataPath = persistentDataPath;
