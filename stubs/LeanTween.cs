@@ -58,7 +58,9 @@ public static class LeanTween
 	{
 		foreach (LTDescr tween in tweens.ToArray())
 		{
-			if (tween.Step(dt)) tweens.Remove(tween);
+			bool done = true;
+			Engine.Guard(() => done = tween.Step(dt));
+			if (done) tweens.Remove(tween);
 		}
 	}
 

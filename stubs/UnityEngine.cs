@@ -203,13 +203,30 @@ namespace UnityEngine
 		{
 			if (!methods.TryGetValue((c.GetType(), method), out MethodInfo m))
 				methods[(c.GetType(), method)] = m = c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes);
-			m?.Invoke(c, BindingFlags.DoNotWrapExceptions, null, null, null);
+			if (m != null) Guard(() => m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, null, null));
+		}
+
+		/// <summary>Runs game code as Unity does: an exception is printed with its type and message, and the frame goes on.</summary>
+		public static bool Guard(Action action)
+		{
+			try
+			{
+				action();
+				return true;
+			}
+			catch (Exception e)
+			{
+				Debug.Log(e.GetType().Name + ": " + e.Message);
+				return false;
+			}
 		}
 
 		// Runs a coroutine up to its next yield; it waits for the next frame, or until the clock passes its WaitForSeconds.
+		// One that throws ends there.
 		internal static void Resume(Routine r)
 		{
-			if (!r.body.MoveNext()) return;
+			bool more = false;
+			if (!Guard(() => more = r.body.MoveNext()) || !more) return;
 			r.frame = frame;
 			r.resumeAt = Time.time + (r.body.Current is WaitForSeconds w ? w.seconds : 0f);
 			routines.Add(r);

@@ -2,13 +2,14 @@
 // and the screen printed as text.
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 
 public static class Host
 {
-	static readonly string[] panels = { "MainMenuUI", "InGameUI", "PauseUI", "StorePanel", "ShowSkuPanel", "Hammer", "Brush", "ColourPanel", "Tornado", "PassImage", "CompleteTag", "Lihua" };
+	static readonly string[] panels = { "MainMenuUI", "InGameUI", "PauseUI", "StorePanel", "ShowSkuPanel", "Hammer", "Brush", "ColourPanel", "Tornado", "PassImage", "CompleteTag", "Lihua", "WatchVideo" };
 
 	/// <summary>Touches the centre of a board cell (row 0 at the bottom) for one frame.</summary>
 	public static void Tap(int row, int col)
@@ -17,16 +18,18 @@ public static class Host
 		Engine.Step();
 	}
 
-	/// <summary>Calls a public handler on the active component, as a UI button does; the argument is a number or a scene object's name.</summary>
+	/// <summary>Presses a button of the scene: an On...Button handler of an active component, or the sound button;
+	/// the argument is a number.</summary>
 	public static void Press(string handler, string argument = null)
 	{
 		string[] parts = handler.Split('.');
+		if (parts.Length != 2 || !(parts[1].StartsWith("On") && parts[1].EndsWith("Button") || handler == "AudioManager.ChangeAudioStatus"))
+			throw new ArgumentException("no button calls " + handler);
 		Component target = UnityEngine.Object.FindObjectsOfType<Component>().FirstOrDefault(c => c.GetType().Name == parts[0])
 			?? throw new ArgumentException("no active " + parts[0]);
 		var method = target.GetType().GetMethod(parts[1]) ?? throw new ArgumentException("no handler " + handler);
-		object[] args = method.GetParameters().Select(p => p.ParameterType == typeof(GameObject)
-			? GameObject.Find(argument) : Convert.ChangeType(argument, p.ParameterType)).ToArray();
-		method.Invoke(target, args);
+		object[] args = method.GetParameters().Select(p => Convert.ChangeType(argument, p.ParameterType)).ToArray();
+		Engine.Guard(() => method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null));
 		Engine.Step();
 	}
 
@@ -62,6 +65,8 @@ public static class Host
 			text.AppendLine($"score {hud.currentScoreText.text}  level {hud.topLevelLabel.text}  target {hud.topTargetLabel.text}  " +
 				$"hammer {hud.hammerCountText.text}  brush {hud.brushCountText.text}  exchange {hud.exchangeCountText.text}" +
 				(hud.tipsLabel.activeInHierarchy ? "  " + hud.tipsText.text : ""));
+			if (hud.rewardLabel.transform.localPosition.x != SceneBuilder.offScreen)
+				text.AppendLine($"reward: {hud.leaveStarCountText.text} left +{hud.rewardNumText.text}");
 		}
 		text.AppendLine($"best {Managers.mDataManager.historyHighestScore}  music {(Managers.mAudioManager.musicAudioSource.isPlaying ? "on" : "off")}" +
 			$"  input {(Managers.mInputManager.canInput ? "on" : "off")}");

@@ -32,7 +32,8 @@ while (!Application.hasQuit && (line = Console.ReadLine()) != null)
 			default: Console.WriteLine("commands: tap ROW COL | press Type.Method [ARG] | toggle | wait SECONDS | quit"); continue;
 		}
 	}
-	catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+	// The game's own exceptions are printed by the engine stand-in; what is left is a command that could not be read.
+	catch (Exception e)
 	{
 		Console.WriteLine("? " + e.Message);
 		continue;

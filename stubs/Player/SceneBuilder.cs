@@ -7,6 +7,9 @@ using UnityEngine.UI;
 
 public static class SceneBuilder
 {
+	// Where the level message and reward label rest, off the screen, until they slide in.
+	internal const float offScreen = 5f;
+
 	/// <summary>A fresh scene over the given save folder; each root is built inactive, wired, then activated.</summary>
 	public static void Build(string saveFolder, int? seed)
 	{
@@ -98,10 +101,10 @@ public static class SceneBuilder
 		ui.currentScoreText = Label("Score", t);
 		ui.topLevelLabel = Label("Level", t);
 		ui.topTargetLabel = Label("Target", t);
-		ui.levelMessageLabel = Make("LevelMessage", t, 5f);
+		ui.levelMessageLabel = Make("LevelMessage", t, offScreen);
 		ui.midLevelText = Label("MidLevel", ui.levelMessageLabel.transform);
 		ui.midTargetText = Label("MidTarget", ui.levelMessageLabel.transform);
-		ui.rewardLabel = Make("RewardLabel", t, 5f);
+		ui.rewardLabel = Make("RewardLabel", t, offScreen);
 		ui.leaveStarCountText = Label("LeaveStarCount", ui.rewardLabel.transform);
 		ui.rewardNumText = Label("RewardNum", ui.rewardLabel.transform);
 		ui.passImage = Make("PassImage", t, 0f, 2f);
