@@ -41,9 +41,8 @@ namespace UnityEngine.Purchasing
 
 		public void InitiatePurchase(string productId)
 		{
-			var product = new Product { id = productId };
 			if (pays) listener.ProcessPurchase(new PurchaseEventArgs());
-			else listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
+			else listener.OnPurchaseFailed(new Product { id = productId }, PurchaseFailureReason.PaymentDeclined);
 		}
 	}
 }
