@@ -444,7 +444,7 @@ public class GameManager : MonoBehaviour
                 GameObject s = selectedList.Dequeue();
                 //消除球 along with 获取分数的一个方法
                 Managers.mUIManager.inGameUI.ShowGetScore(perScore, s.transform.position);
-                // CurrentScore is never raised here; only the floating score labels are shown.
+                // Only the floating score label here; ShowGetScoreTotal below adds the total to CurrentScore.
                 GameObject starParticle = Instantiate(starEffectPrefab, new Vector3(s.transform.position.x, s.transform.position.y, 0), Quaternion.identity) as GameObject;
                 //让粒子效果移动到当前场景下的特效层
                 starParticle.transform.parent = GameObject.Find("EffectLayer").transform;
@@ -747,7 +747,7 @@ public class GameManager : MonoBehaviour
             yield return new WaitForSeconds(0.05f);
         }
 
-        // The reward is shown as a label only; this method never adds it to CurrentScore.
+        // ShowGetScoreTotal shows the reward and adds it to CurrentScore.
         if (RewardScore != 0)
         {
             Managers.mUIManager.inGameUI.ShowGetScoreTotal(RewardScore);

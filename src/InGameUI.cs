@@ -181,10 +181,10 @@ public class InGameUI : MonoBehaviour {
 
 		flyScoreObj.transform.position = pos;
 
-		LeanTween.alpha (flyScoreObj.GetComponent<RectTransform>(), 255.0f, 0.2f);
+		LeanTween.alpha (flyScoreObj.GetComponent<RectTransform>(), 1.0f, 0.2f);
 		LeanTween.moveY (flyScoreObj, flyScoreObj.transform.position.y + 0.5f, 0.2f).setOnComplete(()=>{
 			LeanTween.moveY(flyScoreObj, flyScoreObj.transform.position.y + 0.5f,0.2f).setDelay(0.2f);
-			LeanTween.alpha(flyScoreObj.GetComponent<RectTransform>(), 255.0f, 0.2f).setDelay(0.2f).setOnComplete(()=>{
+			LeanTween.alpha(flyScoreObj.GetComponent<RectTransform>(), 0.0f, 0.2f).setDelay(0.2f).setOnComplete(()=>{
 				FlyScores.Instance.CoolFlyScore(flyScoreObj);
 			});
 		});

@@ -6,6 +6,7 @@ public class InputManager : MonoBehaviour
 {
 
     public bool canInput;
+    int disableCount;
     public static Action<Vector2> OnClickEvent;
     /// <summary>
     /// Called by Managers.Update rather than by Unity. Only the first touch counts, and only in the
@@ -50,10 +51,10 @@ public class InputManager : MonoBehaviour
     // 触摸后暂不能输入，发生动画的时间
     public void DisableInputForDelay(float delay)
     {
-        // Overlapping calls each schedule their own re-enable, so the shortest delay still running
-        // turns input back on first.
+        // Overlapping calls are counted, so input comes back only when the last delay has run out.
         canInput = false;
-        LeanTween.delayedCall(delay, () => { canInput = true; });
+        disableCount++;
+        LeanTween.delayedCall(delay, () => { if (--disableCount == 0) canInput = true; });
     }
 
 }

@@ -10,11 +10,12 @@ public class LSUtils
 	{
 		// Gets the current Android activity through the Unity player class; only works on an
 		// Android device.
-		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"); //固定写法
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"); //固定写法
+		using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"); //固定写法
+		using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"); //固定写法
 
-		AndroidJavaClass jcShare = new AndroidJavaClass("com.aldato.lsplugin.LSPlugin");
+		using AndroidJavaClass jcShare = new AndroidJavaClass("com.aldato.lsplugin.LSPlugin");
+		using AndroidJavaObject subjectText = new AndroidJavaObject("java.lang.String", subject), bodyText = new AndroidJavaObject("java.lang.String", body+downUrl);
 		// The plugin receives the activity, the subject and the body with the store link appended.
-		jcShare.CallStatic("shareText",jo, new AndroidJavaObject("java.lang.String", subject),new AndroidJavaObject("java.lang.String", body+downUrl));
+		jcShare.CallStatic("shareText",jo, subjectText, bodyText);
 	}
 }

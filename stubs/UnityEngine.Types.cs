@@ -252,7 +252,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>Android device stand-in: an object is only its description, and a static call is printed.</summary>
-	public class AndroidJavaObject
+	public class AndroidJavaObject : IDisposable
 	{
 		protected string description;
 
@@ -262,6 +262,8 @@ namespace UnityEngine
 		}
 
 		public override string ToString() => description;
+
+		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
