@@ -69,7 +69,7 @@ public class AdverManager : MonoBehaviour
             AdManager.ShowRewardVideo("free_tools");
     }
 
-    void OnRewardVideoValidated(TDVideoReward red)
+    void OnRewardVideoValidated(TDVideoReward reward)
     {
         if (OnVideoComplete != null)
             OnVideoComplete(currentId);

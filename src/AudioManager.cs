@@ -49,8 +49,8 @@ public class AudioManager : MonoBehaviour
         audioClips = new Dictionary<string, AudioClip>();
         // Clips are keyed by file name; a duplicate name under Resources/Audios throws from
         // Dictionary.Add.
-        AudioClip[] audios1 = Resources.LoadAll<AudioClip>("Audios");
-        foreach (AudioClip ac in audios1)
+        AudioClip[] clips = Resources.LoadAll<AudioClip>("Audios");
+        foreach (AudioClip ac in clips)
         {
             audioClips.Add(ac.name, ac);
         }

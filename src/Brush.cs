@@ -36,8 +36,8 @@ public class Brush : MonoBehaviour {
 		Vector3 screenPoint = Camera.main.WorldToScreenPoint(pos);
 		// Keeps the panel centre 113/480 of the screen width from either edge; on a 480-pixel-wide
 		// screen x stays between 113 and 367.
-		float width = Mathf.Clamp(screenPoint.x, 113*Screen.width/480, Screen.width - 113 *Screen.width/480);
-		selectPanel.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(width, screenPoint.y-150f, screenPoint.z));
+		float x = Mathf.Clamp(screenPoint.x, 113*Screen.width/480, Screen.width - 113 *Screen.width/480);
+		selectPanel.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(x, screenPoint.y-150f, screenPoint.z));
 	}
 
 	public void ShowBrush(Vector3 pos,int colorId)

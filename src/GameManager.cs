@@ -69,7 +69,7 @@ public class GameManager : MonoBehaviour
         set { _isContinue = value; }
     }
 
-    public bool IsUserHammer
+    public bool IsUseHammer
     {
         get { return _isUseHammer; }
         set { _isUseHammer = value; }
@@ -160,7 +160,7 @@ public class GameManager : MonoBehaviour
         LeaveStarCount = 0;
         RewardScore = 0;
         IsUseBrush = false;
-        IsUserHammer = false;
+        IsUseHammer = false;
         IsContinue = false;
        
     }
@@ -442,7 +442,7 @@ public class GameManager : MonoBehaviour
             for (int i = 0; i < count; i++)
             {
                 GameObject s = selectedList.Dequeue();
-                //消除球 along with 获取分数的一个方法
+                //消除球并获取分数的一个方法
                 Managers.mUIManager.inGameUI.ShowGetScore(perScore, s.transform.position);
                 // Only the floating score label here; ShowGetScoreTotal below adds the total to CurrentScore.
                 GameObject starParticle = Instantiate(starEffectPrefab, new Vector3(s.transform.position.x, s.transform.position.y, 0), Quaternion.identity) as GameObject;
