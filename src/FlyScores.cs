@@ -23,7 +23,7 @@ public class FlyScores : MonoBehaviour {
 		// instantiating.
 		for (int i = 0; i < 10; i++)
 		{
-			var go = GameObject.Instantiate(flyScore, this.transform.position, Quaternion.identity) as GameObject;
+			var go = GameObject.Instantiate(flyScore, this.transform.position, Quaternion.identity);
 			go.transform.parent = this.transform;
 			go.transform.localScale = Vector3.one;
 			go.SetActive(false);
@@ -43,7 +43,7 @@ public class FlyScores : MonoBehaviour {
 		}
 		else
 		{
-			var go = GameObject.Instantiate(flyScore, this.transform.position, Quaternion.identity) as GameObject;
+			var go = GameObject.Instantiate(flyScore, this.transform.position, Quaternion.identity);
 			go.SetActive(false);
 			return go;
 		}

@@ -153,7 +153,7 @@ public class GameManager : MonoBehaviour
         if (!IsContinue)
         {
             CurrentScore = 0;
-            CurrentLevel = 01;
+            CurrentLevel = 1;
         }
         bIsPass = false;
         TargetScore = Managers.mDataManager.GetTargetScore(CurrentLevel);
@@ -300,7 +300,6 @@ public class GameManager : MonoBehaviour
                 star.GetComponent<Star>().color = color;
                 starsMatrix[i, j] = star;
                
-                var position = getPositionByIndex(i,j);
                 star.GetComponent<Star>().desPosition = getPositionByIndex(i,j);
                 star.GetComponent<Star>().setIndex_ij(i, j);
                 star.GetComponent<Star>().updatePosition();
@@ -445,7 +444,7 @@ public class GameManager : MonoBehaviour
                 //消除球并获取分数的一个方法
                 Managers.mUIManager.inGameUI.ShowGetScore(perScore, s.transform.position);
                 // Only the floating score label here; ShowGetScoreTotal below adds the total to CurrentScore.
-                GameObject starParticle = Instantiate(starEffectPrefab, new Vector3(s.transform.position.x, s.transform.position.y, 0), Quaternion.identity) as GameObject;
+                GameObject starParticle = Instantiate(starEffectPrefab, new Vector3(s.transform.position.x, s.transform.position.y, 0), Quaternion.identity);
                 //让粒子效果移动到当前场景下的特效层
                 starParticle.transform.parent = GameObject.Find("EffectLayer").transform;
                 //让特效的z坐标归零
@@ -470,7 +469,7 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            for (int i = 0, n = count; i < n; ++i)
+            for (int i = 0; i < count; ++i)
             {
                 GameObject s = selectedList.Dequeue();
                 Star star = s.GetComponent<Star>();
@@ -734,7 +733,7 @@ public class GameManager : MonoBehaviour
             {
                 Managers.mUIManager.inGameUI.ShowGetScore(perScore, s.transform.position);
             }
-            GameObject starParticle = Instantiate(starEffectPrefab, new Vector3(s.transform.position.x, s.transform.position.y, 0), Quaternion.identity) as GameObject;
+            GameObject starParticle = Instantiate(starEffectPrefab, new Vector3(s.transform.position.x, s.transform.position.y, 0), Quaternion.identity);
             ParticleSystem particleSystem = starParticle.GetComponent<ParticleSystem>();
             particleSystem.Stop();
             ParticleSystem.MainModule mainModule = particleSystem.main;

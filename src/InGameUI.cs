@@ -110,7 +110,7 @@ public class InGameUI : MonoBehaviour {
 	{
 		passImagePos = passImage.transform.position;
 
-		GameObject lihua = (GameObject)Instantiate (Resources.Load<GameObject> ("Prefabs/Lihua"));
+		Instantiate (Resources.Load<GameObject> ("Prefabs/Lihua"));
 
 		Managers.mAudioManager.PlayAudioEffect (AudioEffectType.emApplause);
 
@@ -237,7 +237,7 @@ public class InGameUI : MonoBehaviour {
 		
 	public void ScrollCurrentScoreText(int from, int to ,float time)
 	{
-		LeanTween.value (from, to, 0.3f)
+		LeanTween.value (from, to, time)
 			.setOnUpdate((float val) => {
 				currentScoreText.text = ((int)val).ToString ();
 			})
@@ -259,7 +259,7 @@ public class InGameUI : MonoBehaviour {
 		// Built once under the object named "Canvas" and cached in the UI manager. Later taps just
 		// reactivate it.
 		if (Managers.mUIManager.pauseUI == null) {
-			Managers.mUIManager.pauseUI = Instantiate (Resources.Load<PauseUI>("Prefabs/PauseUI")) as PauseUI;
+			Managers.mUIManager.pauseUI = Instantiate (Resources.Load<PauseUI>("Prefabs/PauseUI"));
 			Managers.mUIManager.pauseUI.transform.SetParent (GameObject.Find ("Canvas").transform, false);
 		}
 
@@ -431,7 +431,7 @@ public class InGameUI : MonoBehaviour {
 	/// </summary>
 	public void ShowStorePanel()
 	{
-		GameObject storepanel = (GameObject)Instantiate (Resources.Load ("Prefabs/StorePanel")) as GameObject;
+		GameObject storepanel = (GameObject)Instantiate (Resources.Load ("Prefabs/StorePanel"));
 		storepanel.transform.SetParent (GameObject.Find ("Canvas").transform, false);
 		storepanel.SetActive (true);
 		

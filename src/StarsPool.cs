@@ -26,7 +26,7 @@ public class StarsPool : MonoBehaviour
         }
         else
         {
-            star = Instantiate(starPrefab, transform.position, Quaternion.identity) as GameObject;
+            star = Instantiate(starPrefab, transform.position, Quaternion.identity);
             star.transform.parent = transform;
             star.SetActive(false);
         }
